@@ -14,7 +14,7 @@ public class PopupButtonExit : Button
 	{
 		// FindWithTag takes the first active "Popup" object; BroadcastMessage also reaches all its
 		// children.
-		GameObject.FindWithTag("Popup").BroadcastMessage("HidePopup");
+		GameObject.FindWithTag("Popup").BroadcastMessage("Hide");
 	}
 	
 }

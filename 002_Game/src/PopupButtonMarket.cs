@@ -13,7 +13,7 @@ public class PopupButtonMarket : Button
 	void ClickEvent()
 	{
 		// Targets the object tagged Tags.publicity, which Publicity.Awake gives itself.
-		GameObject.FindWithTag(Tags.publicity).SendMessage(string.Empty);
+		GameObject.FindWithTag(Tags.publicity).SendMessage("OpenShop");
 	}
 	
 }
