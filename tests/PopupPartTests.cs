@@ -1,0 +1,60 @@
+extern alias part;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The popup part's jobs, through its own classes: the catalogue and image come from a folder
+// that the test fills, as they would from the ad server.
+public class PopupPartTests : EngineTest {
+    readonly string folder = Directory.CreateTempSubdirectory().FullName + "/";
+
+    public PopupPartTests() {
+        File.WriteAllText(folder + "x.xml", "<notifi><games><Game name=\"Other\"><image fileName=\"none.png\"/></Game>"
+            + "<Game name=\"Test Hop\"><image fileName=\"hop.png\"/><url><ios>i</ios><googleplay>g</googleplay>"
+            + "<microsoftstore>m</microsoftstore><amazon>a</amazon></url></Game></games></notifi>");
+        File.WriteAllBytes(folder + "hop.png", new byte[] { 1 });
+        SetStatic(typeof(part::Publicity), "httpPath", folder);
+        SetStatic(typeof(part::Publicity), "gameName", "Test Hop");
+        Host.Load(Scenes.popup);
+        Find("Popup").GetComponent<Animation>().AddClip(new AnimationClip { length = 1 }, "show");
+        Host.Frame();
+    }
+
+    part::Publicity Popup { get { return Find<part::Publicity>("popup"); } }
+
+    [Fact]
+    public void ShowLoadsTheGameItsImageAndPlaysTheAnimationThenReusesIt() {
+        Assert.False(Popup.renderer.enabled);
+        Tap(Find("show"));
+        Assert.Equal("Test Hop", Popup.GetGame().Name);
+        Assert.NotNull(Popup.renderer.material.mainTexture);
+        Assert.True(Popup.renderer.enabled);
+        Assert.True(Find("Popup").GetComponent<Animation>().isPlaying);
+
+        Directory.Delete(folder, true);
+        Popup.renderer.enabled = false;
+        Host.Key(KeyCode.Escape);
+        Host.Run(0.1f);
+        Assert.True(Popup.renderer.enabled);
+        Assert.Equal("Test Hop", Popup.GetGame().Name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void MarketOpensTheStoreUrlOfItsShopVersion() {
+        Tap(Find("exit"));
+        foreach (part::ShopVersion shop in new[] { part::ShopVersion.ios, part::ShopVersion.android, part::ShopVersion.microsoft, part::ShopVersion.amazon }) {
+            Find<part::PopupMarket>("market").shopVersion = shop;
+            Tap(Find("market"));
+        }
+        Assert.Equal(new[] { "OpenURL i", "OpenURL g", "OpenURL m", "OpenURL a" }, log.FindAll(l => l.StartsWith("OpenURL")));
+    }
+
+    [Fact]
+    public void HideHidesTheBannerAndShrinksItsParent() {
+        Tap(Find("show"));
+        Find("Popup").BroadcastMessage("HidePopup");
+        Assert.False(Popup.renderer.enabled);
+        Assert.Equal(Vector3.zero, Find("Popup").transform.localScale);
+    }
+}
