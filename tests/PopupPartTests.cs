@@ -5,7 +5,7 @@ using Xunit;
 
 // The popup part's jobs, through its own classes: the catalogue and image come from a folder
 // that the test fills, as they would from the ad server.
-public class PopupPartTests : EngineTest {
+public class PopupPartTests : EngineTest, System.IDisposable {
     readonly string folder = Directory.CreateTempSubdirectory().FullName + "/";
 
     public PopupPartTests() {
@@ -19,6 +19,8 @@ public class PopupPartTests : EngineTest {
         Find("Popup").GetComponent<Animation>().AddClip(new AnimationClip { length = 1 }, "show");
         Host.Frame();
     }
+
+    public void Dispose() { if (Directory.Exists(folder)) Directory.Delete(folder, true); }
 
     part::Publicity Popup { get { return Find<part::Publicity>("popup"); } }
 
