@@ -258,6 +258,39 @@ public class MenuTests : EngineTest, IDisposable {
         Assert.Equal("-- --", Find<TextMesh>("best time").text);
     }
 
+    static bool Shown(int zone) { return Find("zone " + zone).transform.position.magnitude < 0.1f; }
+    static bool Marked(int zone) { return Find("selected " + zone).renderer.enabled; }
+
+    [Fact]
+    public void ZoneButtonMovesTheOldGroupOutAndTheNewInMarksItAndRemembersIt() {
+        LevelSelect();
+        Assert.True(Shown(1));
+        Assert.True(Marked(1));
+        Tap(Find("zone button 3"));
+        Assert.True(Button.lockAllButtons);
+        Assert.True(Marked(3));
+        Assert.False(Marked(1));
+        Host.Run(3);
+        Assert.False(Button.lockAllButtons);
+        Assert.True(Find("zone 1").transform.position.x > 19.9f);
+        Assert.True(Shown(3));
+        Assert.Equal(2, PlayerPrefs.GetInt(ZoneMover.lastZoneSelected));
+        Assert.True(Marked(3));
+        Assert.True(Find<ButtonZone>("zone button 3").lockme);
+        Assert.False(Find<ButtonZone>("zone button 1").lockme);
+        NoErrors();
+    }
+
+    [Fact]
+    public void LevelSelectRestoresTheSavedZoneClamped() {
+        foreach (var (saved, shown) in new[] { (1, 2), (9, 3), (-4, 1) }) {
+            PlayerPrefs.SetInt(ZoneMover.lastZoneSelected, saved);
+            LevelSelect();
+            Assert.True(Shown(shown));
+            Assert.True(Marked(shown));
+        }
+    }
+
     static Transform LevelButton(int zone, int level) { return Find("zone " + zone).transform.FindChild("button_" + level); }
 
     [Fact]

@@ -121,6 +121,7 @@ public class ZoneMover : MonoBehaviour
 			{
 				mLast = mNext;
 				mBLast = mBNext;
+				mBLast.lockButton = true;
 				enabled = false;
 				Button.lockAllButtons = false;
 			}
