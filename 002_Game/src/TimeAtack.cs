@@ -42,7 +42,7 @@ public class TimeAtack : MonoBehaviour {
         GUI.color = Color.white;
         //--Вывод--\\
         GUI.Label(positionCurrentTime,
-            string.Format("{0:00}:{1:00}", Mathf.Floor(time / 60), time % 60)
+            string.Format("{0:00}:{1:00}", Mathf.Floor(time / 60), Mathf.Floor(time % 60))
             );
         GUI.skin.label.font = tempFont;//возвращаем шрифт по умолчанию
         //--востанавливаем данные--\\
