@@ -46,6 +46,9 @@ public static class Host {
     }
 
     public static void Frame() {
+        // What was destroyed between frames, as by a contact that the host handed in, is gone
+        // before the frame's scripts run, as it is after the engine's physics step.
+        Destroys();
         Time.time += Time.deltaTime;
         Input.touches = touchQueue.Count > 0 ? touchQueue[0].ToArray() : new Touch[0];
         if (touchQueue.Count > 0) touchQueue.RemoveAt(0);
@@ -71,14 +74,18 @@ public static class Host {
             Call(b, "OnGUI");
         }
 
-        foreach (var d in destroyQueue.Where(d => d.time <= Time.time).ToList()) {
-            destroyQueue.Remove(d);
-            Kill(d.target);
-        }
+        Destroys();
         if (pendingLevel != null) {
             string level = pendingLevel;
             pendingLevel = null;
             Load(level);
+        }
+    }
+
+    static void Destroys() {
+        foreach (var d in destroyQueue.Where(d => d.time <= Time.time).ToList()) {
+            destroyQueue.Remove(d);
+            Kill(d.target);
         }
     }
 
