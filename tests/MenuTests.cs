@@ -232,9 +232,9 @@ public class MenuTests : EngineTest, IDisposable {
     [Fact]
     public void TimeAttackEntryShowsTheBestTimeAndLoadsItsLevel() {
         SaveAllScrews();
-        PlayerPrefs.SetFloat(TimeAtack.BEST_TIME_PREFF_KEY, 75.2f);
+        PlayerPrefs.SetFloat(TimeAtack.BEST_TIME_PREFF_KEY, 119.7f);
         LevelSelect();
-        Assert.Equal("01:15", Find<TextMesh>("best time").text);
+        Assert.Equal("01:59", Find<TextMesh>("best time").text);
         Assert.Null(Find("cover"));
         Tap(Find("time attack"));
         Host.Run(0.6f);

@@ -59,7 +59,7 @@ public class BestTimeAtackScore : MonoBehaviour
 			{
 				gameObject.active = true;
 				(GetComponent(typeof(TextMesh)) as TextMesh).text = 
-					string.Format("{0:00}:{1:00}", Mathf.Floor(time/60), time%60);
+					string.Format("{0:00}:{1:00}", Mathf.Floor(time/60), Mathf.Floor(time%60));
 			}
 		}
 	}
