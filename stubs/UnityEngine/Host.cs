@@ -60,7 +60,7 @@ public static class Host {
         Phase("FixedUpdate");
         Phase("Update");
         foreach (var c in coroutines.ToList())
-            if (c.owner == null || !c.owner.gameObject.activeInHierarchy || !Step(c.owner, c.routine)) coroutines.Remove(c);
+            if (c.owner == null || !c.owner.gameObject.activeInHierarchy || !Step(c.routine)) coroutines.Remove(c);
         foreach (var i in invokes.Where(i => i.time <= Time.time).ToList()) {
             invokes.Remove(i);
             if (i.owner != null) Call(i.owner, i.method);
@@ -177,7 +177,7 @@ public static class Host {
         }
     }
 
-    internal static bool Step(MonoBehaviour owner, IEnumerator routine) {
+    internal static bool Step(IEnumerator routine) {
         try { return routine.MoveNext(); }
         catch (Exception e) { Debug.LogError(e); return false; }
     }

@@ -191,7 +191,7 @@ public class MonoBehaviour : Behaviour {
     public void Invoke(string methodName, float time) { Host.invokes.Add((this, methodName, Time.time + time)); }
 
     public void StartCoroutine(IEnumerator routine) {
-        if (Host.Step(this, routine)) Host.coroutines.Add((this, routine));
+        if (Host.Step(routine)) Host.coroutines.Add((this, routine));
     }
 
     internal override Component Clone() {
