@@ -35,8 +35,7 @@ public class PopupPartTests : EngineTest, System.IDisposable {
 
         Directory.Delete(folder, true);
         Popup.renderer.enabled = false;
-        Host.Key(KeyCode.Escape);
-        Host.Run(0.1f);
+        Tap(Find("show"));
         Assert.True(Popup.renderer.enabled);
         Assert.Equal("Test Hop", Popup.GetGame().Name);
         NoErrors();
@@ -44,7 +43,7 @@ public class PopupPartTests : EngineTest, System.IDisposable {
 
     [Fact]
     public void MarketOpensTheStoreUrlOfItsShopVersion() {
-        Tap(Find("exit"));
+        Tap(Find("show"));
         foreach (part::ShopVersion shop in new[] { part::ShopVersion.ios, part::ShopVersion.android, part::ShopVersion.microsoft, part::ShopVersion.amazon }) {
             Find<part::PopupMarket>("market").shopVersion = shop;
             Tap(Find("market"));
@@ -53,10 +52,19 @@ public class PopupPartTests : EngineTest, System.IDisposable {
     }
 
     [Fact]
-    public void HideHidesTheBannerAndShrinksItsParent() {
+    public void ExitTapAndEscapeHideTheBannerAndShrinkItsParent() {
         Tap(Find("show"));
-        Find("Popup").BroadcastMessage("HidePopup");
+        Tap(Find("exit"));
         Assert.False(Popup.renderer.enabled);
         Assert.Equal(Vector3.zero, Find("Popup").transform.localScale);
+
+        Find("Popup").transform.localScale = Vector3.one;
+        Tap(Find("show"));
+        Assert.True(Popup.renderer.enabled);
+        Host.Key(KeyCode.Escape);
+        Host.Run(0.1f);
+        Assert.False(Popup.renderer.enabled);
+        Assert.Equal(Vector3.zero, Find("Popup").transform.localScale);
+        NoErrors();
     }
 }

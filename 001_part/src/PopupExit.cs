@@ -24,6 +24,6 @@ public class PopupExit : MonoBehaviour
 	{
 		Transform popup = transform.parent.FindChild("popup");
 		Publicity popupScript = popup.GetComponent(typeof(Publicity)) as Publicity;
-		popupScript.StartCoroutine(popupScript.ShowPopup());
+		popupScript.HidePopup();
 	}
 }
