@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 
 static class Program {
-    const string usage = "commands: tap X Y (screen pixels from bottom left) | click X Y (GUI pixels from top left) | escape | wait SECONDS | touch NAME | leave NAME | list | quit";
+    const string usage = "commands: tap X Y (screen pixels from bottom left) | click X Y (GUI pixels from top left) | escape | wait SECONDS | touch NAME | leave NAME | stars | list | quit";
 
     static void Main(string[] args) {
         Host.sceneBuilder = Scenes.Build;
@@ -43,6 +43,11 @@ static class Program {
                 else Scenes.Contact(GameObject.FindWithTag(Tags.guy), other, command == "touch");
                 Host.Run(0.1f);
                 break;
+            case "stars":
+                if (Camera_newGUI.instance == null) Console.WriteLine("no rating panel in this scene");
+                else Camera_newGUI.instance.OnGiveStars();
+                Host.Run(0.1f);
+                break;
             case "list": List(); break;
             default: Console.WriteLine(usage); break;
         }
@@ -72,7 +77,9 @@ static class Program {
             if (c is Behaviour b && !b.enabled || c is Renderer r && !r.enabled || c is Collider k && !k.enabled) state += " off";
             if (c is Rigidbody body) state += " velocity " + body.velocity;
             if (c is TextMesh mesh) state += " \"" + mesh.text + "\"";
-            if (c is AudioSource audio && audio.isPlaying) state += " playing";
+            if (c is AudioSource audio && audio.isPlaying || c is Animation animation && animation.isPlaying) state += " playing";
+            if (c is MeshFilter filter) state += " heights " + string.Join(" ", filter.mesh.vertices.Select(v => v.y.ToString("0.00", CultureInfo.InvariantCulture)));
+            if (c is Animator animator && animator.GetBool("show")) state += " show";
             yield return state;
         }
     }

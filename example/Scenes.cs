@@ -233,7 +233,8 @@ public static class Scenes {
         spiral.AddComponent<SphereCollider>().radius = 1;
         spiral.AddComponent<Spiral>().rotationSpeed = 0.5f;
         Box("box", 4, 5, 2, 2).AddComponent<RotateBox>();
-        Box("jumper", -6, 0.25f, 1, 0.5f).AddComponent<Jumper>();
+        Box("jumper", -4, 0.25f, 2, 0.5f).AddComponent<Jumper>();
+        Box("track", -11, 1, 1, 2).AddComponent<Track>().isTrackZone = true;
         Box("jelly", 6, 0.5f, 2, 1).AddComponent<WaveSloow>();
         GameObject wave = Box("wave", 0, -6, 40, 2);
         WaweMove waweMove = wave.AddComponent<WaweMove>();
@@ -262,9 +263,28 @@ public static class Scenes {
         Window("failed", InfoWindow.Type.failed);
         Window("pause", InfoWindow.Type.pause);
 
+        Scenery();
+
         Make("new gui", 0, 0).AddComponent<Camera_newGUI>();
         Make("CameraNewGUI", 0, 0).AddComponent<Camera>();
         Make("5StarsPanel", 0, 0).AddComponent<Animator>();
+    }
+
+    // A water surface of 4 x 3 vertices, a flag whose animation starts after 2 s and birds heard
+    // after 2 s.
+    static void Scenery() {
+        GameObject water = Make("water", 0, -7);
+        Vector3[] grid = new Vector3[12];
+        for (int i = 0; i < grid.Length; i++) grid[i] = new Vector3(i % 4 * 2, 0, i / 4);
+        water.AddComponent<MeshFilter>().mesh.vertices = grid;
+        water.AddComponent<WaterWave>().border = new Vector2(4, 3);
+        Animation flag = Make("flag", -2, 7).AddComponent<Animation>();
+        flag.AddClip(new AnimationClip { length = 10 }, "flutter");
+        flag.playAutomatically = false;
+        flag.gameObject.AddComponent<AnimatorOffsetPlay>().offsetTime = 2;
+        GameObject birds = Make("birds", 2, 7);
+        birds.AddComponent<AudioSource>();
+        birds.AddComponent<DelaySoundPlay>().delayTime = 2;
     }
 
     static void Hero(Transform guy) {

@@ -21,18 +21,26 @@ public class GameTests : EngineTest {
     }
 
     [Fact]
-    public void JumperLaunchesAGuyLandingOnItsTopAlongItsUpButNotOneFromTheSide() {
+    public void JumperLaunchesAGuyThrownAboveItAlongItsUpButTurnsOneFromTheSide() {
         GameObject guy = StartLevel();
         guy.GetComponent<GuyMove>().WalkDirection(-1);
         Touch("jumper");
         Assert.True(guy.GetComponent<GuyMove>().enabled);
         Assert.Equal(GuyMove.GuyWalkDirection.right, guy.GetComponent<GuyMove>().walkDirection);
 
-        guy.transform.position = new Vector3(-6, 2, 0);
+        // The spiral carries him round until he is above the jumper; a tap throws him off.
+        Host.Tap(right);
+        Host.Run(0.1f);
+        Touch("spiral");
+        for (int i = 0; i < 200 && System.Math.Abs(guy.transform.position.x + 4) > 0.5f; i++) Host.Frame();
+        Host.Tap(right);
+        Host.Run(0.1f);
+        Assert.Null(guy.transform.parent);
         Touch("jumper");
         Assert.Equal(Vector3.up * Find<Jumper>("jumper").jumpSpeed, guy.rigidbody.velocity);
         Assert.False(guy.GetComponent<GuyMove>().enabled);
         Assert.True(guy.GetComponent<GuyJumper>().freeFall);
+        NoErrors();
     }
 
     [Fact]
@@ -127,14 +135,12 @@ public class GameTests : EngineTest {
     [Fact]
     public void TrackZoneStopsTheGuyAndOtherTrackDoesNot() {
         GameObject guy = StartLevel();
-        GameObject track = new GameObject("track");
-        track.AddComponent<BoxCollider>().size = new Vector3(1, 1, 1);
-        track.AddComponent<Track>();
-        track.transform.position = new Vector3(0, -0.4f, 0);
+        Track track = Find<Track>("track");
+        track.isTrackZone = false;
         Touch("track");
         Assert.True(guy.GetComponent<GuyMove>().enabled);
 
-        track.GetComponent<Track>().isTrackZone = true;
+        track.isTrackZone = true;
         Touch("track");
         Assert.False(guy.GetComponent<GuyMove>().enabled);
     }

@@ -471,44 +471,32 @@ public class PlayTests : EngineTest {
 
     [Fact]
     public void SceneryWavesTheWaterInsideItsBorderAndPlaysAnimationAndSoundAfterTheirDelays() {
-        GameObject water = new GameObject("water");
-        Mesh mesh = water.AddComponent<MeshFilter>().mesh;
-        mesh.vertices = Enumerable.Range(0, 12).Select(i => new Vector3(i % 4, -1, i / 4)).ToArray();
-        WaterWave wave = water.AddComponent<WaterWave>();
-        wave.border = new Vector2(4, 3);
+        Host.Load("1_level_1");
+        Mesh mesh = Find<MeshFilter>("water").mesh;
+        float[] start = mesh.vertices.Select(v => v.y).ToArray();
         Host.Run(0.1f);
         float[] first = mesh.vertices.Select(v => v.y).ToArray();
         Host.Frame();
         for (int i = 0; i < 12; i++) {
             float y = mesh.vertices[i].y;
             if (i == 5 || i == 6) {
-                Assert.InRange(y, 0, wave.scale);
+                Assert.InRange(y, 0, Find<WaterWave>("water").scale);
                 Assert.NotEqual(first[i], y);
-            } else Assert.Equal(-1, y);
+            } else Assert.Equal(start[i], y);
         }
 
-        GameObject animated = new GameObject("animated");
-        Animation animation = animated.AddComponent<Animation>();
-        animation.AddClip(new AnimationClip { length = 5 }, "idle");
-        animation.playAutomatically = false;
-        animated.AddComponent<AnimatorOffsetPlay>().offsetTime = 1;
-        GameObject delayed = new GameObject("delayed");
-        delayed.AddComponent<AudioSource>();
-        delayed.AddComponent<DelaySoundPlay>().delayTime = 1;
-        Host.Run(0.9f);
-        Assert.False(animation.isPlaying);
-        Assert.False(delayed.audio.isPlaying);
-        Host.Run(0.2f);
-        Assert.True(animation.isPlaying);
-        Assert.True(delayed.audio.isPlaying);
+        Host.Run(1.7f);
+        Assert.False(Find("flag").animation.isPlaying);
+        Assert.False(Find("birds").audio.isPlaying);
+        Host.Run(0.3f);
+        Assert.True(Find("flag").animation.isPlaying);
+        Assert.True(Find("birds").audio.isPlaying);
 
         PlayerPrefs.SetInt(ButtonSound.prefSoundEnable, 0);
-        GameObject silent = new GameObject("silent");
-        silent.AddComponent<AudioSource>();
-        silent.AddComponent<DelaySoundPlay>().delayTime = 1;
-        Host.Run(0.1f);
-        Assert.False(silent.audio.isPlaying);
-        Assert.False(silent.GetComponent<DelaySoundPlay>().enabled);
+        Host.Load("1_level_1");
+        Host.Run(2.5f);
+        Assert.False(Find("birds").audio.isPlaying);
+        Assert.False(Find<DelaySoundPlay>("birds").enabled);
         NoErrors();
     }
 
