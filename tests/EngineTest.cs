@@ -20,11 +20,17 @@ public abstract class EngineTest {
     protected static GameObject Find(string name) { return GameObject.Find(name); }
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
-    // A tap on the object where the main camera shows it, and 0.1 s of play.
-    protected static void Tap(GameObject g) {
-        Host.Tap(Host.ScreenPoint(g.transform.position));
+    // The controller's halves in a level: the left one turns the guy, the right one jumps.
+    protected static readonly Vector2 left = new Vector2(200, 240), right = new Vector2(600, 240);
+
+    // A tap at screen pixels, and 0.1 s of play.
+    protected static void TapAt(Vector2 point) {
+        Host.Tap(point);
         Host.Run(0.1f);
     }
+
+    // A tap on the object where the main camera shows it.
+    protected static void Tap(GameObject g) { TapAt(Host.ScreenPoint(g.transform.position)); }
 
     protected static void Click(float x, float y) {
         Host.Click(new Vector2(x, y));

@@ -5,13 +5,10 @@ using Xunit;
 
 // The game's classes that the first commit lacked, as a level joins them.
 public class GameTests : EngineTest {
-    static readonly Vector2 right = new Vector2(600, 240);
-
     [Fact]
     public void JumpGivesJumpSpeedUpwardKeepsTheWalkAndPlaysTheJumpSound() {
         GameObject guy = StartLevel();
-        Host.Tap(right);
-        Host.Run(0.1f);
+        TapAt(right);
         Vector3 velocity = guy.rigidbody.velocity;
         Assert.Equal(GuyJumper.jumpSpeed, velocity.y);
         Assert.Equal(GuyMove.moveSpeed, velocity.x);
@@ -29,12 +26,10 @@ public class GameTests : EngineTest {
         Assert.Equal(GuyMove.GuyWalkDirection.right, guy.GetComponent<GuyMove>().walkDirection);
 
         // The spiral carries him round until he is above the jumper; a tap throws him off.
-        Host.Tap(right);
-        Host.Run(0.1f);
+        TapAt(right);
         Touch("spiral");
         for (int i = 0; i < 200 && System.Math.Abs(guy.transform.position.x + 4) > 0.5f; i++) Host.Frame();
-        Host.Tap(right);
-        Host.Run(0.1f);
+        TapAt(right);
         Assert.Null(guy.transform.parent);
         Touch("jumper");
         Assert.Equal(Vector3.up * Find<Jumper>("jumper").jumpSpeed, guy.rigidbody.velocity);

@@ -6,13 +6,6 @@ using Xunit;
 
 // The level's play, through the game's own classes as a level joins them.
 public class PlayTests : EngineTest {
-    static readonly Vector2 left = new Vector2(200, 240), right = new Vector2(600, 240);
-
-    static void TapAt(Vector2 point) {
-        Host.Tap(point);
-        Host.Run(0.1f);
-    }
-
     static void Near(Vector3 expected, Vector3 actual) {
         Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", was " + actual);
     }
