@@ -222,29 +222,36 @@ public class MenuTests : EngineTest, IDisposable {
         Assert.Equal(2, Loads(Scenes.menu));
     }
 
-    // Every level that BestTimeAtackScore lists (the first as 1_level_1_game) with all its screws.
-    static void SaveAllScrews() {
-        for (int zone = 1; zone <= 3; zone++)
-            for (int level = 1; level <= 8; level++)
-                PlayerPrefs.SetString(zone + "_level_" + level + (zone == 1 && level == 1 ? "_game" : ""), "3-3");
+    // Finishes every level with all its screws, the last one with `lastScrews`, saved by the
+    // level's WindowScew as its exit calls it (the exit itself also saves the time attack's time).
+    void FinishLevels(int lastScrews) {
+        for (int i = 0; i < 24; i++) {
+            Host.Load((i / 8 + 1) + "_level_" + (i % 8 + 1));
+            Host.Frame();
+            for (int screw = 1; screw <= (i < 23 ? 3 : lastScrews); screw++) Touch("screw" + screw);
+            GameObject.FindWithTag(Tags.windowScrew).GetComponent<WindowScew>().SaveScrewStatus();
+        }
+        log.Clear();
     }
 
     [Fact]
-    public void TimeAttackEntryShowsTheBestTimeAndLoadsItsLevel() {
-        SaveAllScrews();
-        PlayerPrefs.SetFloat(TimeAtack.BEST_TIME_PREFF_KEY, 119.7f);
+    public void TimeAttackEntryShowsNoTimeUntilALevelPlayedFromItIsFinished() {
+        FinishLevels(3);
         LevelSelect();
-        Assert.Equal("01:59", Find<TextMesh>("best time").text);
         Assert.Null(Find("cover"));
+        Assert.Equal("-- --", Find<TextMesh>("best time").text);
         Tap(Find("time attack"));
         Host.Run(0.6f);
         Assert.Equal(1, Loads("1_level_1"));
+        Host.Run(5.5f);
+        Touch("exit");
+        LevelSelect();
+        Assert.Equal("00:04", Find<TextMesh>("best time").text);
     }
 
     [Fact]
-    public void TimeAttackEntryIsCoveredUntilEveryLevelHasAllScrewsAndShowsNoTimeUntilOne() {
-        SaveAllScrews();
-        PlayerPrefs.SetString("3_level_8", "3-2");
+    public void TimeAttackEntryStaysCoveredWhileOneLevelIsAScrewShort() {
+        FinishLevels(2);
         LevelSelect();
         Assert.NotNull(Find("cover"));
         Assert.Null(Find("best time"));
@@ -252,10 +259,6 @@ public class MenuTests : EngineTest, IDisposable {
         Tap(Find("time attack"));
         Host.Run(0.6f);
         Assert.Equal(0, Loads("1_level_1"));
-
-        PlayerPrefs.SetString("3_level_8", "3-3");
-        LevelSelect();
-        Assert.Equal("-- --", Find<TextMesh>("best time").text);
     }
 
     static bool Shown(int zone) { return Find("zone " + zone).transform.position.magnitude < 0.1f; }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class BestTimeAtackScore : MonoBehaviour
 {
 	string[]	levelsName			= {
-		"1_level_1_game", "1_level_2", "1_level_3", "1_level_4", "1_level_5", "1_level_6", "1_level_7", "1_level_8", // 8
+		"1_level_1", "1_level_2", "1_level_3", "1_level_4", "1_level_5", "1_level_6", "1_level_7", "1_level_8", // 8
 	"2_level_1", "2_level_2", "2_level_3", "2_level_4", "2_level_5", "2_level_6", "2_level_7", "2_level_8", // 8
 	"3_level_1", "3_level_2", "3_level_3", "3_level_4", "3_level_5", "3_level_6", "3_level_7", "3_level_8"	// 8
 	};		// todos os nomes da fases
