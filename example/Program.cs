@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 
 static class Program {
-    const string usage = "commands: tap X Y (screen pixels from bottom left) | click X Y (GUI pixels from top left) | escape | wait SECONDS | touch NAME | leave NAME | stars | list | quit";
+    const string usage = "commands: tap X Y (screen pixels from bottom left) | click X Y (GUI pixels from top left) | escape | wait SECONDS | touch NAME | leave NAME | stars | close | list | quit";
 
     static void Main(string[] args) {
         Host.sceneBuilder = Scenes.Build;
@@ -44,8 +44,10 @@ static class Program {
                 Host.Run(0.1f);
                 break;
             case "stars":
+            case "close":
                 if (Camera_newGUI.instance == null) Console.WriteLine("no rating panel in this scene");
-                else Camera_newGUI.instance.OnGiveStars();
+                else if (command == "stars") Camera_newGUI.instance.OnGiveStars();
+                else Camera_newGUI.instance.OnHide();
                 Host.Run(0.1f);
                 break;
             case "list": List(); break;

@@ -267,7 +267,8 @@ public static class Scenes {
 
         Make("new gui", 0, 0).AddComponent<Camera_newGUI>();
         Make("CameraNewGUI", 0, 0).AddComponent<Camera>();
-        Make("5StarsPanel", 0, 0).AddComponent<Animator>();
+        // The rating panel's controller: "show" puts it in 5Stars_on.
+        Make("5StarsPanel", 0, 0).AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { stateOfBool = { ["show"] = "5Stars_on" } };
     }
 
     // A water surface of 4 x 3 vertices, a flag whose animation starts after 2 s and birds heard

@@ -96,6 +96,7 @@ public class GameTests : EngineTest {
         Host.Frame();
         Assert.Contains("1 / 3", Host.labels);
 
+        Camera_newGUI.instance.OnHide();
         Click(520, 335);
         Host.Run(1);
         Assert.Contains("LoadLevel 1_level_2", log);

@@ -292,6 +292,7 @@ public class PlayTests : EngineTest {
             Host.Frame();
             Assert.Contains("Level complete", Host.labels);
             Assert.Contains("0 / 3", Host.labels);
+            Camera_newGUI.instance.OnHide();
             Click(400, 335);
             TapAt(right);
             Assert.Equal(0, hits);
@@ -327,18 +328,37 @@ public class PlayTests : EngineTest {
     }
 
     [Fact]
-    public void RatingPanelShowsOnTheContinueWindowUntilStarsAreGiven() {
+    public void RatingPanelHoldsTheContinueWindowUntilClosedAndShowsUntilStarsAreGiven() {
         StartLevel();
         Touch("exit");
-        Animator panel = Find<Animator>("5StarsPanel");
-        Assert.True(panel.GetBool("show"));
-        Camera_newGUI.instance.OnGiveStars();
-        Assert.False(panel.GetBool("show"));
-        Assert.Single(log, l => l.StartsWith("OpenURL market://"));
+        Assert.True(Camera_newGUI.instance.isShow);
+        foreach (float x in new[] { 280f, 400f, 520f }) Click(x, 335);
+        Host.Run(1);
+        Assert.True(Find<InfoWindow>("continue").enabled);
+        Assert.Single(log, l => l.StartsWith("LoadLevel"));
 
-        StartLevel("1_level_2");
+        Camera_newGUI.instance.OnHide();
+        Assert.False(Camera_newGUI.instance.isShow);
+        Assert.Equal(0, PlayerPrefs.GetInt("gfive"));
+        Click(520, 335);
+        Host.Run(1);
+        Assert.Contains("LoadLevel 1_level_2", log);
+
         Touch("exit");
-        Assert.False(Find<Animator>("5StarsPanel").GetBool("show"));
+        Assert.True(Camera_newGUI.instance.isShow);
+        Camera_newGUI.instance.OnGiveStars();
+        Assert.False(Camera_newGUI.instance.isShow);
+        Assert.Equal(1, PlayerPrefs.GetInt("gfive"));
+        Assert.Single(log, l => l.StartsWith("OpenURL market://"));
+        Click(520, 335);
+        Host.Run(1);
+        Assert.Contains("LoadLevel 1_level_3", log);
+
+        Touch("exit");
+        Assert.False(Camera_newGUI.instance.isShow);
+        Click(520, 335);
+        Host.Run(1);
+        Assert.Contains("LoadLevel 1_level_4", log);
         NoErrors();
     }
 

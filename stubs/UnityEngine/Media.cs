@@ -85,12 +85,24 @@ public struct AnimatorStateInfo {
     public bool IsName(string name) { return mName == name; }
 }
 
+// A controller in its plainest form: the state that each bool parameter puts the animator in
+// while it is set.
+public class RuntimeAnimatorController {
+    public readonly Dictionary<string, string> stateOfBool = new Dictionary<string, string>();
+}
+
 // Holds its parameters; with no controller it stays in its entry state.
 public class Animator : Behaviour {
+    public RuntimeAnimatorController runtimeAnimatorController;
     readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
     public void SetBool(string name, bool value) { mBools[name] = value; }
     public bool GetBool(string name) { return mBools.TryGetValue(name, out bool value) && value; }
-    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(string.Empty); }
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
+        if (runtimeAnimatorController != null)
+            foreach (KeyValuePair<string, string> state in runtimeAnimatorController.stateOfBool)
+                if (GetBool(state.Key)) return new AnimatorStateInfo(state.Value);
+        return new AnimatorStateInfo(string.Empty);
+    }
 }
 
 public class AudioSource : Behaviour {
