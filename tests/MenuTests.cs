@@ -150,11 +150,15 @@ public class MenuTests : EngineTest, IDisposable {
     }
 
     [Fact]
-    public void MoreGamesShowsThePopupOfTheNamedGameOnly() {
+    public void MoreGamesShowsThePopupOfTheNamedGameOnlyOnceItsImageIsIn() {
         Publicity popup = MenuWithPopup("Nobody");
         Tap(Find("more"));
         Assert.False(popup.renderer.enabled);
         Assert.False(Find("Popup").animation.isPlaying);
+
+        popup.gameName = "Other";
+        Tap(Find("more"));
+        Assert.False(popup.renderer.enabled);
 
         popup.gameName = Scenes.adGame;
         Tap(Find("more"));

@@ -23,6 +23,8 @@ public class PopupMarket : MonoBehaviour
 		Transform popup = transform.parent.FindChild("popup");
 		Publicity popupScript = popup.GetComponent(typeof(Publicity)) as Publicity;
 		Game game = popupScript.GetGame();
+		if(game == null)
+			return;
 		if(shopVersion == ShopVersion.ios)
 			Application.OpenURL(game.url.ios);
 		else if(shopVersion == ShopVersion.android)

@@ -47,9 +47,15 @@ public class Publicity : MonoBehaviour
 
 		XmlSerializer serial = new XmlSerializer(typeof(Notifi));
 		
-		Notifi docs = serial.Deserialize(xmlReader) as Notifi;
-		
-		xmlReader.Close();
+		Notifi docs;
+		try
+		{
+			docs = serial.Deserialize(xmlReader) as Notifi;
+		}
+		finally
+		{
+			xmlReader.Close();
+		}
 		
 		if(docs != null && docs.games != null)
 		{

@@ -31,6 +31,7 @@ public class GuyStreak : MonoBehaviour
 		}
 		hide = -1f;
 		
+		CancelInvoke("HideStreak");
 		Invoke("HideStreak", 0.5f);
 	}
 	

@@ -21,7 +21,8 @@ public class PopupCell
 	
 	/// <summary>
 	/// Returns null if the catalogue can't be read, has no games, has no game named gameName, or
-	/// its image reports an error.
+	/// its image reports an error or is still downloading: LoadImg then calls m's ShowPopup again
+	/// once the download is done, and that call takes the image.
 	/// </summary>
 	public static PopupCell Build(string urlPath, string gameName, MonoBehaviour m)
 	{
@@ -33,9 +34,13 @@ public class PopupCell
 			return null;
 		
 		System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(Notifi));
-		Notifi notifi = serializer.Deserialize(sXmlReader) as Notifi;
-		
-		sXmlReader.Close();
+		Notifi notifi;
+		try {
+			notifi = serializer.Deserialize(sXmlReader) as Notifi;
+		}finally
+		{
+			sXmlReader.Close();
+		}
 		
 		if(notifi == null || notifi.games == null)
 			return null;
@@ -45,12 +50,18 @@ public class PopupCell
 		{
 			if(g.Name == gameName)
 			{
-				m.StartCoroutine(LoadImg(urlPath, g));
+				if(sImg == null)
+					m.StartCoroutine(LoadImg(urlPath, g, m));
 				
-				if(sImg == null || !string.IsNullOrEmpty(sImg.error))
+				WWW img = sImg;
+				if(img == null || !img.isDone)
 					return null;
 				
-				popupCell.image = sImg.texture;
+				sImg = null;
+				if(!string.IsNullOrEmpty(img.error))
+					return null;
+				
+				popupCell.image = img.texture;
 				popupCell.game = g;
 				return popupCell;
 			}
@@ -78,12 +89,13 @@ public class PopupCell
 	}
 	
 	
-	private static IEnumerator LoadImg(string urlPath, Game g)
+	private static IEnumerator LoadImg(string urlPath, Game g, MonoBehaviour m)
 	{
 		sImg = null;
 		// The image file name is resolved against the same base path as the catalogue.
 		sImg = new WWW(urlPath + g.image.fileName);
 		yield return sImg;
+		m.SendMessage("ShowPopup");
 	}
 	
 }

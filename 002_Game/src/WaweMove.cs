@@ -11,9 +11,11 @@ public class WaweMove : MonoBehaviour
 	public float offSetTime = 2f;
 	
 	private Transform mTransform;
+	private bool mStopped;
 	
 	public void StopMove()
 	{
+		mStopped = true;
 		enabled = false;
 	}
 
@@ -24,7 +26,7 @@ public class WaweMove : MonoBehaviour
 
 	public void UnPauseGame()
 	{
-		this.enabled = true;
+		this.enabled = !mStopped;
 	}
 	
 	private void Awake()

@@ -101,7 +101,7 @@ public class ZoneMover : MonoBehaviour
 
 			if( distance < 0.1f) 
 			{
-				mBLast.lockButton = false;
+				mBLast.lockButton = mBLast == mBNext;
 				mElem = Element.second;
 			}
 			break;
@@ -121,7 +121,6 @@ public class ZoneMover : MonoBehaviour
 			{
 				mLast = mNext;
 				mBLast = mBNext;
-				mBLast.lockButton = true;
 				enabled = false;
 				Button.lockAllButtons = false;
 			}

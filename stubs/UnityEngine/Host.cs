@@ -23,6 +23,7 @@ public static class Host {
     internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
     internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
     internal static string pendingLevel;
+    internal static int frame;
     static readonly List<List<Touch>> touchQueue = new List<List<Touch>>();
     static readonly List<KeyCode> keyQueue = new List<KeyCode>();
     static Vector2? clickQueue;
@@ -50,6 +51,7 @@ public static class Host {
         // before the frame's scripts run, as it is after the engine's physics step.
         Destroys();
         Time.time += Time.deltaTime;
+        frame++;
         Input.touches = touchQueue.Count > 0 ? touchQueue[0].ToArray() : new Touch[0];
         if (touchQueue.Count > 0) touchQueue.RemoveAt(0);
         Input.keys = keyQueue.ToList();
@@ -60,7 +62,8 @@ public static class Host {
         Phase("FixedUpdate");
         Phase("Update");
         foreach (var c in coroutines.ToList())
-            if (c.owner == null || !c.owner.gameObject.activeInHierarchy || !Step(c.routine)) coroutines.Remove(c);
+            if (c.owner == null || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
+            else if (!(c.routine.Current is WWW w && !w.isDone) && !Step(c.routine)) coroutines.Remove(c);
         foreach (var i in invokes.Where(i => i.time <= Time.time).ToList()) {
             invokes.Remove(i);
             if (i.owner != null) Call(i.owner, i.method);

@@ -123,21 +123,25 @@ public static class Gizmos {
     public static void DrawLine(Vector3 from, Vector3 to) { }
 }
 
-// Fetches at once: the download is done when the constructor returns.
+// Fetches at once, but as in the engine the download is done only from the next frame on: until
+// then error and texture are null, and a coroutine that yields it waits.
 public class WWW {
     static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
     readonly byte[] mBytes;
+    readonly string mError;
+    readonly int mFrame = Host.frame;
 
     public WWW(string url) {
         try {
             if (url.StartsWith("http://") || url.StartsWith("https://")) mBytes = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
             else mBytes = File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url);
         } catch (Exception e) {
-            error = e.Message;
+            mError = e.Message;
         }
     }
 
-    public string error { get; private set; }
-    public Texture2D texture { get { return mBytes == null ? null : new Texture2D(); } }
+    public bool isDone { get { return Host.frame > mFrame; } }
+    public string error { get { return isDone ? mError : null; } }
+    public Texture2D texture { get { return isDone && mBytes != null ? new Texture2D() : null; } }
 }
 }

@@ -189,6 +189,7 @@ public class MonoBehaviour : Behaviour {
     internal bool started;
 
     public void Invoke(string methodName, float time) { Host.invokes.Add((this, methodName, Time.time + time)); }
+    public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
     public void StartCoroutine(IEnumerator routine) {
         if (Host.Step(routine)) Host.coroutines.Add((this, routine));
