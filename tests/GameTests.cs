@@ -3,7 +3,8 @@ using Quantized.Game.Languages;
 using UnityEngine;
 using Xunit;
 
-// The game's classes that the first commit lacked, as a level joins them.
+// Jumps, the jumper, the wave, enemies, the exit, the singletons and track zones, as a level
+// joins them.
 public class GameTests : EngineTest {
     [Fact]
     public void JumpGivesJumpSpeedUpwardKeepsTheWalkAndPlaysTheJumpSound() {

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The game's menu jobs (logo, main menu, popup, level select) in the example's scenes.
+// The game's menus (logo, main menu, popup, level select) in the example's scenes.
 public class MenuTests : EngineTest, IDisposable {
     readonly string folder = Directory.CreateTempSubdirectory().FullName + "/";
     readonly CultureInfo culture = CultureInfo.CurrentUICulture;

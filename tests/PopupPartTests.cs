@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The popup part's jobs, through its own classes: the catalogue and image come from a folder
+// The popup part, through its own classes: the catalogue and image come from a folder
 // that the test fills, as they would from the ad server.
 public class PopupPartTests : EngineTest, System.IDisposable {
     readonly string folder = Directory.CreateTempSubdirectory().FullName + "/";
