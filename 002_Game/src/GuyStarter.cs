@@ -32,13 +32,11 @@ public class GuyStarter : MonoBehaviour
 	private void Start()
 	{
 		// make guy join to world
-		GameObject obj = gameObject;
-
-		obj.AddComponent<AudioSource>();
+		gameObject.AddComponent<AudioSource>();
 
 		GuyHit hit = GetComponent<GuyHit>();
 		
-		hit.meshRenderer = obj.transform.FindChild("Hero").FindChild(resourceMeshRenderer).renderer;
+		hit.meshRenderer = gameObject.transform.FindChild("Hero").FindChild(resourceMeshRenderer).renderer;
 		hit.nextLevelName = nextLevelName;
 
 		Fade fade = GameObject.FindWithTag(Tags.fade).GetComponent<Fade>();
@@ -68,20 +66,17 @@ public class GuyStarter : MonoBehaviour
 	
 	private void AddScripts()
 	{
-		GameObject obj = gameObject; 
-
-		
-		obj.AddComponent(typeof(GuyAnim));
-		obj.AddComponent(typeof(GuyJumper));
-		obj.AddComponent(typeof(GuyBubleRotate));
+		gameObject.AddComponent(typeof(GuyAnim));
+		gameObject.AddComponent(typeof(GuyJumper));
+		gameObject.AddComponent(typeof(GuyBubleRotate));
 		
 		// Order matters: GuyMove's OnEnable runs inside AddComponent and reads GuyJumper and sends
 		// animation messages, so those components come first. walkDirection is set after that but
 		// before GuyMove's Start applies it.
-		GuyMove guyMove = (GuyMove)obj.AddComponent(typeof(GuyMove));
+		GuyMove guyMove = (GuyMove)gameObject.AddComponent(typeof(GuyMove));
 		guyMove.walkDirection = walkDirection;
 		
-		obj.AddComponent(typeof(GuyRotUp));
+		gameObject.AddComponent(typeof(GuyRotUp));
 		
 		Destroy(this);
 	}	
