@@ -14,11 +14,11 @@ public class Screw : MonoBehaviour {
 	//---------------------- PUBLIC --------------------------
 	
 	//steroid
-	public static readonly float speed    = -10.5f;
 	/// <summary>
 	/// The speed is negative because vDir points from the guy to the screw, so -10.5 times the unit
 	/// vector moves the screw toward him.
 	/// </summary>
+	public static readonly float speed    = -10.5f;
 	public static readonly float distance = 1.5f;
 
 	
