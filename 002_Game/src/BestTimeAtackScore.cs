@@ -14,7 +14,7 @@ public class BestTimeAtackScore : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		int numNot = levelsName.Length;
+		int levelsNotDone = levelsName.Length;
 
 		foreach(string levelName in levelsName)
 		{
@@ -33,10 +33,10 @@ public class BestTimeAtackScore : MonoBehaviour
 				if( stars != maxStars ) break;
 			}
 			// mais uma estrela pega
-			numNot--;
+			levelsNotDone--;
 		}
 		
-		if( numNot > 0 ) // caso nao tenha cumprido todos os requisitos do jogo
+		if( levelsNotDone > 0 ) // caso nao tenha cumprido todos os requisitos do jogo
 		{
 			Transform parent = transform.parent;
 			(parent.GetComponent(typeof(ButtonPlay)) as ButtonPlay ).enabled = false;

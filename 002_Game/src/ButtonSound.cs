@@ -41,11 +41,11 @@ public class ButtonSound : Button { //Класс работает и в деба
         PlayerPrefs.SetInt(prefSoundEnable, soundEnable);
 
         //применяем настройку ко всем кнопкам
-        ChceckSoundForAllButtons();
+        CheckSoundForAllButtons();
     }
 
     //данный метод применяет настройку звука ко всем кнопкам меню
-    private void ChceckSoundForAllButtons() {
+    private void CheckSoundForAllButtons() {
         //преобразование массивов:
         //-object(все обьекты)
         //-найти обьекты типа Button

@@ -77,14 +77,14 @@ public class GuySound : MonoBehaviour
 		ButtonSound.CheckAudio(gameObject);
 	}
 
-	private void CreateSoundObject(AudioClip audio)
+	private void CreateSoundObject(AudioClip clip)
 	{
 		// The temporary object is destroyed after 2 s, so longer clips are cut off.
 		GameObject soundObject = new GameObject("sound collect");
-		AudioSource as2 = soundObject.AddComponent<AudioSource>();
+		AudioSource source = soundObject.AddComponent<AudioSource>();
 		soundObject.transform.position = transform.position;
-		as2.clip = audio;
-		as2.Play();
+		source.clip = clip;
+		source.Play();
 		Destroy(soundObject, 2f);
 	}
 }

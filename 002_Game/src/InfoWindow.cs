@@ -146,10 +146,10 @@ public class InfoWindow : MonoBehaviour {
     }
 
     public void OnGUI() {
-        GUISkin staterSkin = GUI.skin;
+        GUISkin oldSkin = GUI.skin;
         Matrix4x4 matrix = GUI.matrix;
         //получаем старый фон
-        Texture2D _texBackground = skin.box.normal.background;
+        Texture2D oldBackground = skin.box.normal.background;
             
         skin.box.normal.background = texBacground;  //присваеваем новый фон
         GUI.skin = skin;                //у старого присваеваем новый skin
@@ -158,17 +158,17 @@ public class InfoWindow : MonoBehaviour {
 
         GUI.matrix = GarvalixGUI.GetMyResolution();  //присваеваем матрицу
 
-        int staticFontSize = GUI.skin.label.fontSize; //сохраняем старый размер фона
+        int oldFontSize = GUI.skin.label.fontSize; //сохраняем старый размер фона
         GUI.skin.label.fontSize = fontSize;           //установаливаем новый размер фона
 
         GUI.depth = 19; //превышеный слой
         //отображаем все элементы
         GUI.BeginGroup(position);
         #region show elements
-        Color static_color = GUI.color; //сохраняем цвет элементов
+        Color oldColor = GUI.color; //сохраняем цвет элементов
         GUI.color = colorLabelScreenName;
         GUI.Label(positionName, screenName);
-        GUI.color = static_color;
+        GUI.color = oldColor;
 
         if (GUI.Button(positionButtonExit, texButtonExit)) {   //нажата кнопка "выйти в меню"
             if (!mLockButton && buttonNo != null && !Camera_newGUI.instance.isShow) {
@@ -207,9 +207,9 @@ public class InfoWindow : MonoBehaviour {
         #endregion
         GUI.EndGroup();
 
-        GUI.skin.label.fontSize = staticFontSize;//возвращаем размер фона по умочанию
-        skin.box.normal.background = _texBackground;//Возвращаем фон по умолчанию
-        GUI.skin = staterSkin; //Возвращаем skin
+        GUI.skin.label.fontSize = oldFontSize;//возвращаем размер фона по умочанию
+        skin.box.normal.background = oldBackground;//Возвращаем фон по умолчанию
+        GUI.skin = oldSkin; //Возвращаем skin
 
         GUI.matrix = matrix; //возвращаем матрицу
     }

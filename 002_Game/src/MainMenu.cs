@@ -36,7 +36,7 @@ public class MainMenu : MonoBehaviour {
     }
 
     void OnGUI() {
-        GUISkin staterSkin = GUI.skin;//сохраняем старый GUI skin
+        GUISkin oldSkin = GUI.skin;//сохраняем старый GUI skin
         Matrix4x4 matrix = GUI.matrix; //сохраняем старую матрицу
         GUI.skin = skin;//прописывается в unity этот параметр
         GUI.matrix = size;//Присваиваем матрицу
@@ -46,7 +46,7 @@ public class MainMenu : MonoBehaviour {
         GUI.Button(buttonMusic, texMusic);  //**MUSIC**
         GUI.Button(buttonMoreGames, texMoreGames);//**MORE GAMES**
 
-        GUI.skin = staterSkin; //возвращаем все то что имело более раннюю состояния
+        GUI.skin = oldSkin; //возвращаем все то что имело более раннюю состояния
         GUI.matrix = matrix; //возвращаем матрицу
     }
 }

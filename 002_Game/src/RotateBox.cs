@@ -53,8 +53,8 @@ public class RotateBox : MonoBehaviour {
 	private float mTimeCount;
 	private float mRotate;
 	
-	//direzione in cui si sta muovendo la box
-	private Vector3 mDMove;
+	//posizione della box al passo fisico precedente
+	private Vector3 mLastPosition;
 	
 	
 	
@@ -152,13 +152,13 @@ public class RotateBox : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// dM is how far the box moved since the previous fixed step, because mDMove still holds that
-	/// step's position at this point.
+	/// dM is how far the box moved since the previous fixed step, because mLastPosition still holds
+	/// that step's position at this point.
 	/// </summary>
 	void FixedUpdate()
 	{
 		//reacion though me
-		Vector3 dM = transform.position - mDMove;
+		Vector3 dM = transform.position - mLastPosition;
 		
 		
 		// A throw needs all three: the box is stopped, a guy is held, and a tap came since the
@@ -173,7 +173,7 @@ public class RotateBox : MonoBehaviour {
 
 		
 		
-		mDMove   = transform.position;
+		mLastPosition = transform.position;
 		// The tap is cleared even when no throw happened, so a tap made during rotation is dropped
 		// and not stored for later.
 		mKeyDown = false;

@@ -3,14 +3,14 @@ using UnityEngine;
 [AddComponentMenu("Menu/Scene Button")]
 public class SceneButton : Button
 {
-	private static readonly string locketLabelName = "locked"; // nome do gameObjet do locket 
+	private static readonly string lockedLabelName = "locked"; // nome do gameObjet do locket 
 	private static readonly string screwLabelName = "screwTable"; // nome do objet que representa a tela que fica os parafusos
 	private static readonly string txtScrewName = "scewLabel"; // nome do objeto que exibe o numero de paraufuso log a baixo do botao
 	private static readonly string txtLabelName = "txt"; // nome do objeto que exibe o texto do botao (no caso o numero da fase)
 
 	public int sceneNumber;
 	
-	private Renderer mLoketLabel;
+	private Renderer mLockedLabel;
 	private Renderer mScrewLabel;
 	private TextMesh mTxtScrew;
 	private TextMesh mTxtLabel;
@@ -26,9 +26,9 @@ public class SceneButton : Button
 		foreach(Transform child in transform)
 		{
 			nameObject = child.name;
-			if( locketLabelName == nameObject )
+			if( lockedLabelName == nameObject )
 			{
-				mLoketLabel = child.gameObject.renderer;
+				mLockedLabel = child.gameObject.renderer;
 			}
 			else if( screwLabelName == nameObject )
 			{
@@ -62,11 +62,11 @@ public class SceneButton : Button
 	
 	public bool locked
 	{
-		get { return mLoketLabel.gameObject.activeSelf; }
+		get { return mLockedLabel.gameObject.activeSelf; }
 		set { 
 			if( value )	// trancando 
 			{
-				mLoketLabel.gameObject.SetActive(true);
+				mLockedLabel.gameObject.SetActive(true);
 				mScrewLabel.enabled = false;
 				mTxtScrew.renderer.enabled = false;
 				txtNew.SetActive(false);
@@ -74,7 +74,7 @@ public class SceneButton : Button
 			}
 			else // destrancando
 			{
-				mLoketLabel.gameObject.SetActive(false);
+				mLockedLabel.gameObject.SetActive(false);
 				txtNew.SetActive(true);
 				mLocked = false;
 				// carregar o status anterior

@@ -31,7 +31,7 @@ public class TimeAtack : MonoBehaviour {
 
     void OnGUI() {
         GUISkin oldSkin = GUI.skin; //сохраняем старый skin
-        Matrix4x4 staticMatrix = GUI.matrix; //сохраняем старую матрицу
+        Matrix4x4 oldMatrix = GUI.matrix; //сохраняем старую матрицу
         GUI.skin = skin; //присваеваем новый skin
         GUI.matrix = GarvalixGUI.GetMyResolution(); //присваеваем матрицу
         GUI.depth = 18; //высокий слой
@@ -47,7 +47,7 @@ public class TimeAtack : MonoBehaviour {
         GUI.skin.label.font = tempFont;//возвращаем шрифт по умолчанию
         //--востанавливаем данные--\\
         GUI.skin = oldSkin;
-        GUI.matrix = staticMatrix;
+        GUI.matrix = oldMatrix;
     }
 
 

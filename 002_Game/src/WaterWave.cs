@@ -15,7 +15,7 @@ public class WaterWave : MonoBehaviour
 	public Vector2 wawesScale = new Vector2(0.25f, 1.5f);
 	public Vector2 border = Vector2.zero;	
 
-	private Vector3[] mBaseVercs;
+	private Vector3[] mVertices;
 	private MeshFilter mMeshFilter;
 	private Mesh mMesh;
 			
@@ -24,39 +24,39 @@ public class WaterWave : MonoBehaviour
 		
 		mMeshFilter = this.GetComponent<MeshFilter>();
 		mMesh = mMeshFilter.mesh;
-		mBaseVercs = mMesh.vertices;
+		mVertices = mMesh.vertices;
 	}
 	
 	private void Update()
 	{
-		Vector3 V;
+		Vector3 vertex;
 		float timeSc = Time.time * speed + 0.1365143f;
 		float timeSc2 = Time.time * speed + 1.21688f;
 		
-		int i, c, l = mBaseVercs.Length;
-		for (i = 0; i < l; i++)
+		int i, row, length = mVertices.Length;
+		for (i = 0; i < length; i++)
 		{
-			V = mBaseVercs[i];
+			vertex = mVertices[i];
 			// Example: with border.x 10, i 23 gives row 2 and column 3, an inner vertex.
-			c = (int)(i / border.x);
+			row = (int)(i / border.x);
 			
-			int _z = i - (int)(c * border.x);
+			int column = i - (int)(row * border.x);
 			
-			if (c == 0 || c == border.y - 1)
+			if (row == 0 || row == border.y - 1)
 			{
 				continue;
 			}
-			if (_z == 0 || _z == border.x - 1)
+			if (column == 0 || column == border.x - 1)
 			{
 				continue;
 			}
 			// The height lies in 0..scale, since PerlinNoise returns roughly 0..1.
-			V.y = (Mathf.PerlinNoise(timeSc + V.x * wawesScale.x, timeSc2 + V.z * wawesScale.y)) * scale;
+			vertex.y = (Mathf.PerlinNoise(timeSc + vertex.x * wawesScale.x, timeSc2 + vertex.z * wawesScale.y)) * scale;
 			
-			mBaseVercs[i] = V;
+			mVertices[i] = vertex;
 		}
 		
-		mMesh.vertices = mBaseVercs;
+		mMesh.vertices = mVertices;
 		
 		mMesh.RecalculateNormals();
 		mMesh.RecalculateBounds ();

@@ -21,12 +21,12 @@ public class WindowScew : MonoBehaviour {
         }
 
         //Разбираем имя сцены и созраняем
-        string sceneName = ZoneGroup.buttonUnlocked + mSceneName.Substring(0, 7);
+        string unlockKey = ZoneGroup.buttonUnlocked + mSceneName.Substring(0, 7);
         int scopeLevel = int.Parse(mSceneName.Substring(8, 1)) + 1;
-        int oldScopeLevel = PlayerPrefs.GetInt(sceneName, 0);
+        int oldScopeLevel = PlayerPrefs.GetInt(unlockKey, 0);
         if (oldScopeLevel < scopeLevel)
         {
-            PlayerPrefs.SetInt(sceneName, scopeLevel);
+            PlayerPrefs.SetInt(unlockKey, scopeLevel);
         }
 
         //Переход на новый уровень
@@ -35,32 +35,32 @@ public class WindowScew : MonoBehaviour {
             PlayerPrefs.SetInt(ZoneMover.lastZoneSelected, nextZongeGroup);
 
             //Разбираем имя сцены и созраняем
-            string nlevel = ZoneGroup.buttonUnlocked + this.nextSceneName;
-            int oldNLevel = PlayerPrefs.GetInt(nlevel, 0);
+            string nextUnlockKey = ZoneGroup.buttonUnlocked + this.nextSceneName;
+            int oldNLevel = PlayerPrefs.GetInt(nextUnlockKey, 0);
             if (oldNLevel < 1)
             {
-                PlayerPrefs.SetInt(nlevel, 1);
+                PlayerPrefs.SetInt(nextUnlockKey, 1);
             }
         }
     }
 
     public static int GetScrewStatus(string levelName)
     {
-        string ones = PlayerPrefs.GetString(levelName);
-        string[] onesSplit = ones.Split(new char[] { '-' });
-        int onesScew = 0;
-        if (onesSplit.Length > 1)
+        string status = PlayerPrefs.GetString(levelName);
+        string[] statusParts = status.Split(new char[] { '-' });
+        int screws = 0;
+        if (statusParts.Length > 1)
         {
-            onesScew = int.Parse(onesSplit[1]);
+            screws = int.Parse(statusParts[1]);
         }
 
-        return onesScew;
+        return screws;
     }
 
     public static string[] GetScrewStatusAll(string levelName)
     {
-        string ones = PlayerPrefs.GetString(levelName, string.Empty);
-        return ones.Split(new char[] { '-' });
+        string status = PlayerPrefs.GetString(levelName, string.Empty);
+        return status.Split(new char[] { '-' });
     }
 
     /// <summary>
